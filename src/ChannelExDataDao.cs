@@ -148,9 +148,8 @@ namespace LanreVel
     {
       int dataMemoryPosition = -1;
 
-      // The check is index > DATA_NUM, so index 100 passes and points one record past the block;
-      // negative indexes also pass. Callers should keep the index in 0..99.
-      if (index > DATA_NUM)
+      // Indexes of DATA_NUM (100) and above return -1; negative indexes are not checked.
+      if (index >= DATA_NUM)
       {
         return dataMemoryPosition;
       }

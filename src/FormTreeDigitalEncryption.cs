@@ -462,6 +462,7 @@ namespace LanreVel
                     if (mf != null) { mf.UpdateListReDisplay(typeof(FormChannel).Name, 0); }
                     break;
                 case TreeDataItem.DigitalEncryCodeAll:
+                    encryCodeSet(Convert.ToInt32(dataGridViewDataSet[e.ColumnIndex, e.RowIndex].Value));
                     if (mf != null) { mf.UpdateListReDisplay(typeof(FormChannel).Name, 0); }
                     break;
                 case TreeDataItem.DigitalEncryExAll:
