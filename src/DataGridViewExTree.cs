@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using LanreVel;
@@ -38,6 +39,18 @@ namespace GALVORIODef
 
         /// <summary>編集（貼り付け）前の値</summary>
         private object _beforeEditValue = null;
+
+        /// <summary>セル毎の最後の値（同じ値を設定し直しても値変更イベントを出さないため）</summary>
+        private Dictionary<Point, object> _lastValues = new Dictionary<Point, object>();
+
+        /// <summary>
+        /// コンストラクタ
+        /// グリッド専用のBindingContextを持たせ、表示後に親から受け継ぐ際の再バインドで現在のセルが先頭に戻らないようにする
+        /// </summary>
+        public DataGridViewExTree()
+        {
+            BindingContext = new BindingContext();
+        }
 
         #region メソッド
         /// <summary>
@@ -146,6 +159,25 @@ namespace GALVORIODef
 
         #region イベント
         /// <summary>
+        /// 値が変わった時だけ値変更イベントを出す
+        /// </summary>
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
+            {
+                Point address = new Point(e.ColumnIndex, e.RowIndex);
+                object value = this[e.ColumnIndex, e.RowIndex].Value;
+                object lastValue;
+                if (_lastValues.TryGetValue(address, out lastValue) && Equals(lastValue, value))
+                {
+                    return;
+                }
+                _lastValues[address] = value;
+            }
+            base.OnCellValueChanged(e);
+        }
+
+        /// <summary>
         /// 編集前の値を覚える
         /// </summary>
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
@@ -205,15 +237,26 @@ namespace GALVORIODef
         }
 
         /// <summary>
-        /// コンボボックスの選択を即時確定する
+        /// コンボボックスの選択を即時確定させる
         /// </summary>
-        protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
-            base.OnCurrentCellDirtyStateChanged(e);
-            if (IsCurrentCellDirty && CurrentCell is DataGridViewComboBoxCell)
+            base.OnEditingControlShowing(e);
+            ComboBox comboBox = e.Control as ComboBox;
+            if (comboBox != null)
             {
-                CommitEdit(DataGridViewDataErrorContexts.Commit);
+                comboBox.SelectionChangeCommitted -= comboBox_SelectionChangeCommitted;
+                comboBox.SelectionChangeCommitted += comboBox_SelectionChangeCommitted;
             }
+        }
+
+        /// <summary>
+        /// コンボボックスで選ばれたら即時確定する
+        /// </summary>
+        private void comboBox_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            NotifyCurrentCellDirty(true);
+            CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
         #endregion
     }

@@ -22,10 +22,10 @@ namespace GALVORIODef
 
         /// <summary>
         /// 編集コントロールにマスクと現在値を設定する
+        /// （DataGridViewTextBoxCellの処理は編集コントロールをテキストボックスに置き換えるため呼ばない）
         /// </summary>
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             MaskedTextBox maskedTextBox = (MaskedTextBox)DataGridView.EditingControl;
             maskedTextBox.Mask = Mask;
             maskedTextBox.ResetOnSpace = ResetOnSpace;
