@@ -54,10 +54,11 @@ namespace GALVORIODef
 
         #region メソッド
         /// <summary>
-        /// 初期値設定（行の作成後に呼ぶ）：選択色を設定し、先頭の入力できるセルを選択する
+        /// 初期値設定（行の作成後に呼ぶ）：行の高さを内容に合わせ、選択色を設定し、先頭の入力できるセルを選択する
         /// </summary>
         public void InitSet()
         {
+            AutoResizeRows(DataGridViewAutoSizeRowsMode.AllCells);
             DefaultCellStyle.SelectionBackColor = SelCellColor;
             CurrentCell = null;
             foreach (DataGridViewRow row in Rows)

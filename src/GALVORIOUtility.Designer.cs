@@ -409,7 +409,8 @@ namespace LanreVel
       }
 
       byte[] bytes = sjisEnc.GetBytes(cnvData);
-      string cnvstrSjis = sjisEnc.GetString(bytes, 0, nLen);
+      // Mono pads a cut double-byte character with NUL; it is dropped so the check below sees the cut character
+      string cnvstrSjis = sjisEnc.GetString(bytes, 0, nLen).TrimEnd('\0');
 
       if (cnvData[cnvstrSjis.Length - 1] == cnvstrSjis[cnvstrSjis.Length - 1])
       {
