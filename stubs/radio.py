@@ -80,6 +80,7 @@ def main():
         os.replace(tmp, a.save)
 
     port = Port(a.port)
+    port.open()
     print("radio on %s (freq %s, akbk %d)" % (a.port, a.freq_ex, a.akbk), flush=True)
     while True:
         while port.byte() != STX:      # resync: skip to the frame start
