@@ -23,6 +23,8 @@ namespace LanreVel.Tests
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
                 {
                     if (!_seen.Add(box)) continue;
+                    // a fault that keeps showing boxes would never return: throwing leaves the modal loops
+                    if (_seen.Count > 50) { _timer.Stop(); throw new InvalidOperationException("message boxes: " + Texts[0]); }
                     Texts.Add((string)field(box, "msgbox_text"));
                     Button[] buttons = (Button[])field(box, "buttons");
                     buttons.First(b => b != null && (b.Text == answer || b.Text == "OK")).PerformClick();
