@@ -89,6 +89,7 @@ namespace LanreVel
 
       DataManager dataManager = DataManagerUtil.GetDataManager();
       ChannelExData channelEx = new ChannelExData();
+      channelEx.Index = index;
 
       // 各項目を取り扱える型に変換して変数に格納し、リストを作る
       foreach (var memoryMapTableData in _MemoryMapTable)

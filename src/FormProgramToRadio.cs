@@ -470,17 +470,18 @@ namespace LanreVel
             }
 
 			//無線機側へ書き込む
+			SerialUtillty.SerialStatus writeRet;
 			if(this._writeMode != SerialUtillty.WriteMode.DataInit)
 			{
-                serialCommunicateForItem(w_bgWorker, e);
+                writeRet = serialCommunicateForItem(w_bgWorker, e);
 			}
 			else
 			{
-				serialCommunicateForDataInit(w_bgWorker, e);
+				writeRet = serialCommunicateForDataInit(w_bgWorker, e);
 			}
-            // This runs after either write path, whatever that path returned. A failure here only
-            // sets the error message.
-            if (this._serialManager.CloneWriteE2PWord(1998 , 42330) != SerialUtillty.SerialStatus.Success)
+            // This runs after either write path, whatever that path returned. A failure of the
+            // write path or of this step sets the error message.
+            if (this._serialManager.CloneWriteE2PWord(1998 , 42330) != SerialUtillty.SerialStatus.Success || writeRet != SerialUtillty.SerialStatus.Success)
             {
                 e.Result = GALVORIOResources.Dialog00_09;
             }

@@ -659,9 +659,16 @@ namespace LanreVel
                 // 周波数データ
                 ChDataDao.MoveChannelDat(EmptyCh, MoveIndex);
                 // After the copy, the frequency fields are set to the target slot index, so the
-                // moved channel points at its new extended frequency and not at the old one.
-                ChDataDao.SetChannelItemData(MoveIndex, ChannelDataDao.DaoItemId.TxFreq, MoveIndex);
-                ChDataDao.SetChannelItemData(MoveIndex, ChannelDataDao.DaoItemId.RxFreq, MoveIndex);
+                // moved channel points at its new extended frequency and not at the old one. A
+                // field holding the transmit-inhibit or undefined value keeps it.
+                if (System.Convert.ToInt32(ChDataDao.GetChannelItemData(MoveIndex, ChannelDataDao.DaoItemId.TxFreq)) != TX_FREQ_INHI)
+                {
+                    ChDataDao.SetChannelItemData(MoveIndex, ChannelDataDao.DaoItemId.TxFreq, MoveIndex);
+                }
+                if (System.Convert.ToByte(ChDataDao.GetChannelItemData(MoveIndex, ChannelDataDao.DaoItemId.RxFreq)) != CHDisable)
+                {
+                    ChDataDao.SetChannelItemData(MoveIndex, ChannelDataDao.DaoItemId.RxFreq, MoveIndex);
+                }
 
                 // TAGデータ
                 TagDao.MoveChannelTagDat(EmptyCh, MoveIndex);

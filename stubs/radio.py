@@ -60,6 +60,7 @@ def main():
     ap.add_argument("--flash")
     ap.add_argument("--freq-ex", choices=["EX", "NRL"], default="NRL")
     ap.add_argument("--akbk", action="store_true")
+    ap.add_argument("--refuse", type=lambda v: int(v, 0), help="answer NAK to memory writes at this address")
     ap.add_argument("--save", required=True)
     a = ap.parse_args()
 
@@ -92,7 +93,7 @@ def main():
         mem = image if cmd in b"WR" else flash if cmd in b"wr" else None
         if mem is not None and not (1 <= n <= 16 and addr + n <= len(mem)):
             ok = False
-        if not ok or cmd not in b"SEWRwr":
+        if not ok or cmd not in b"SEWRwr" or (cmd == ord("W") and addr == a.refuse):
             print("%c %04x %d NAK" % (cmd, addr, n), flush=True)
             port.send([NAK])
             continue

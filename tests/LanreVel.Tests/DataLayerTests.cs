@@ -312,6 +312,8 @@ namespace LanreVel.Tests
       exDao.SetChannelExItemData(32, ExId.EncryptionEx, (byte)9);
       alloc.SetAlllocationData(Alloc.CH, 50, (byte)0);
       chDao.SetChannelItemData(90, ChId.TxFreq, 5);
+      chDao.SetChannelItemData(31, ChId.TxFreq, GALVORIOChannel.TX_FREQ_INHI);
+      chDao.SetChannelItemData(33, ChId.RxFreq, GALVORIOChannel.CHDisable);
 
       new GALVORIOChannel().CnvExChannelList();
 
@@ -322,8 +324,8 @@ namespace LanreVel.Tests
       {
         Assert.Equal(0, alloc.GetAlllocationData(Alloc.CH, i));
         Assert.Equal(true, chDao.GetChannelItemData(i, ChId.SkyCh));
-        Assert.Equal((byte)i, chDao.GetChannelItemData(i, ChId.TxFreq));
-        Assert.Equal((byte)i, chDao.GetChannelItemData(i, ChId.RxFreq));
+        Assert.Equal((byte)(i == 83 ? 255 : i), chDao.GetChannelItemData(i, ChId.TxFreq));
+        Assert.Equal((byte)(i == 85 ? 255 : i), chDao.GetChannelItemData(i, ChId.RxFreq));
       }
       Assert.Equal(1, alloc.GetAlllocationData(Alloc.Scan1, 82));
       Assert.Equal(tag, b.Skip(0x800 + 83 * 8).Take(8));

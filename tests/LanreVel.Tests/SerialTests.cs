@@ -198,6 +198,19 @@ namespace LanreVel.Tests
         }
 
         [Fact]
+        public void RefusedBlockWriteIsReportedAndWritingClosed()
+        {
+            TestImage.New();
+            using (Radio radio = new Radio("--refuse 0x" + MemoryMapTable.getMemMapBlockAddr(Block.CHSet).ToString("x")))
+            using (Dialogs dialogs = new Dialogs("Yes"))
+            {
+                Assert.Equal(DialogResult.Abort, write(Mode.ALL, dialogs).DialogResult);
+                Assert.Equal(GALVORIOResources.Dialog00_09, dialogs.Texts.Last());
+                Assert.Equal(42330, radio.Memory[1998] << 8 | radio.Memory[1999]);
+            }
+        }
+
+        [Fact]
         public void WriteStopsWithoutPortConfirmationOrAnswer()
         {
             TestImage.New();
