@@ -52,7 +52,7 @@ namespace LanreVel
       // always equals slot index + 1 rather than the position in the list.
       byte count = 0;
       // すべてのチャンネルメモリ分（内部的に）繰り返し
-      for (int i = 0; i < 100; i++)
+      for (int i = 0; i < ChannelDataDao.DATA_NUM; i++)
       {
         count++;
 

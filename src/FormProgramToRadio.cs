@@ -26,7 +26,7 @@ namespace LanreVel
 
         //ローカルクラス変数定義
 		private SerialManager _serialManager;
-        private SerialUtillty.WriteMode _writeMode = 0;             //書き込みモード
+        private SerialUtillty.WriteMode _writeMode = SerialUtillty.WriteMode.ALL;             //書き込みモード
         private MemoryMapTable.MemMapBlockID[] _blockID =null;      //ブロックＩＤ
         private AfterMethod _afterMethod = null;                    //処理後関数
         private DataManager _dataManager;
@@ -301,7 +301,7 @@ namespace LanreVel
 				MemoryMapBlockTableData Table = (MemoryMapBlockTableData)de.Value;
 				// Initial data also requires a backup position. Blocks whose BakBlockPosition is
 				// 0xFFFF are left out.
-				if (Table.Size != 0 && Table.BakBlockPosition != 0xFFFF && Table.Write)
+				if (Table.Size != 0 && Table.BakBlockPosition != MemoryMapTable.NO_BACKUP && Table.Write)
 				{
 					tempID[blockID++] = de.Key;
 				}
@@ -337,7 +337,7 @@ namespace LanreVel
 				// Blocks with a backup position (BakBlockPosition not 0xFFFF) count twice. For
 				// example, Size 40 gives 40 / 16 = 2 with remainder 8, so 3 units, and 6 units
 				// when the block has a backup.
-				if(w_blockTable.BakBlockPosition != 0xFFFF)
+				if(w_blockTable.BakBlockPosition != MemoryMapTable.NO_BACKUP)
 				{
 					maxValue = (ushort)(maxValue + size );
 				}
@@ -440,7 +440,7 @@ namespace LanreVel
 
 			//無線機が特定小電力無線で、取込みが通常非対応（000）の場合はエラー表示する（ＹＣＥが異モデルになる為）
 			//※ただし無線機のＭＭＤＳ値が、ＹＣＥ起動時の値と異なっていればエラーにしない
-			if ((byte)this._dataFreqEx == 0 && this._serialManager.FreqEx == GALVORIOCommonSet.FreqExEnum.NRL)
+			if (this._dataFreqEx == GALVORIOCommonSet.FreqExEnum.EX && this._serialManager.FreqEx == GALVORIOCommonSet.FreqExEnum.NRL)
 			{
 				e.Result = GALVORIOResources.Dialog00_08;
 				return;
@@ -455,7 +455,7 @@ namespace LanreVel
             }
 
             //EX->通常に切替える時の対応
-			if (this._dataFreqEx == GALVORIOCommonSet.FreqExEnum.NRL && (byte)this._serialManager.FreqEx == 0)
+			if (this._dataFreqEx == GALVORIOCommonSet.FreqExEnum.NRL && this._serialManager.FreqEx == GALVORIOCommonSet.FreqExEnum.EX)
 			{
 				//既存EXチャンネル情報を通常LCH情報に変換
 				GALVORIOChannel SYCEChannel = new GALVORIOChannel();
@@ -512,9 +512,9 @@ namespace LanreVel
 				if (MemoryMapTable.MemMapBlockTable.ContainsKey(this._blockID[iItemCnt]))
 				{
 					MemoryMapBlockTableData w_blockTable = (MemoryMapBlockTableData)MemoryMapTable.MemMapBlockTable[this._blockID[iItemCnt]];
-					// This skips a block only in the NRL-data / byte-0-radio case of
+					// This skips a block only in the NRL-data / EX-radio case of
 					// serialCommunicate, and only when the block has WriteNml2Ex false.
-					if (!(_dataFreqEx == GALVORIOCommonSet.FreqExEnum.NRL && (byte)this._serialManager.FreqEx == 0 && w_blockTable.WriteNml2Ex == false))
+					if (!(_dataFreqEx == GALVORIOCommonSet.FreqExEnum.NRL && this._serialManager.FreqEx == GALVORIOCommonSet.FreqExEnum.EX && w_blockTable.WriteNml2Ex == false))
 					{
 						//========================================================================
 						//ブロックID:UserBackは書き込み個所が大きいため、ＣＰＵプロパティにFuller51STを指定して
@@ -593,9 +593,9 @@ namespace LanreVel
 			//CommonDataバックアップ用ＦＬＡＳＨ領域をクローン機へ読み出し
             MemoryMapBlockTableData w_blockTable = MemoryMapTable.MemMapBackBlockTable[MemoryMapTable.MemMapBlockID.CommonData];
 			byte[] commonBak = new byte[w_blockTable.Size];
-			// BlockPosition must be at least 32768, otherwise the ushort subtraction wraps. For
+			// BlockPosition must be at least FLASH_BASE, otherwise the ushort subtraction wraps. For
 			// example, 0x9000 gives 0x1000.
-			ushort backAddress = (ushort)(w_blockTable.BlockPosition - 32768);  //０x8000アドレスを加算しない
+			ushort backAddress = (ushort)(w_blockTable.BlockPosition - MemoryMapTable.FLASH_BASE);  //０x8000アドレスを加算しない
 			SerialUtillty.SerialStatus sendRet= _serialManager.CloneReadFLASH(backAddress,ref commonBak);
             if (sendRet != SerialUtillty.SerialStatus.Success)
 			{
@@ -606,7 +606,7 @@ namespace LanreVel
 			//ユーザ領域バックアップ用ＦＬＡＳＨ領域をクローン機へ読み出し
 			w_blockTable = MemoryMapTable.MemMapBackBlockTable[MemoryMapTable.MemMapBlockID.UserBack];
 			byte[] userBackBak = new byte[w_blockTable.Size];
-			backAddress = (ushort)(w_blockTable.BlockPosition - 32768);  //０x8000アドレスを加算しない
+			backAddress = (ushort)(w_blockTable.BlockPosition - MemoryMapTable.FLASH_BASE);  //０x8000アドレスを加算しない
 			sendRet = _serialManager.CloneReadFLASH(backAddress, ref userBackBak);
             if (sendRet != SerialUtillty.SerialStatus.Success)
 			{
@@ -620,7 +620,7 @@ namespace LanreVel
 			commonDao.SetBackSpekerSts(ref commonBak[0] , ref userBackBak[0]);
 
             //CommonDataバックアップ用ＦＬＡＳＨをクローン機へ書き込み
-			backAddress = (ushort)(MemoryMapTable.MemMapBackBlockTable[MemoryMapTable.MemMapBlockID.CommonData].BlockPosition - 32768);  //０x8000アドレスを加算しない
+			backAddress = (ushort)(MemoryMapTable.MemMapBackBlockTable[MemoryMapTable.MemMapBlockID.CommonData].BlockPosition - MemoryMapTable.FLASH_BASE);  //０x8000アドレスを加算しない
 			// The writes follow the read order. If the UserBack write below fails, the CommonData
 			// area has already been rewritten.
 			sendRet = _serialManager.CloneWriteFLASH(backAddress , ref commonBak);
@@ -630,7 +630,7 @@ namespace LanreVel
 			}
 
             //ユーザ領域バックアップ用ＦＬＡＳＨをクローン機へ書き込み
-			backAddress = (ushort)(MemoryMapTable.MemMapBackBlockTable[MemoryMapTable.MemMapBlockID.UserBack].BlockPosition -32768);  //０x8000アドレスを加算しない
+			backAddress = (ushort)(MemoryMapTable.MemMapBackBlockTable[MemoryMapTable.MemMapBlockID.UserBack].BlockPosition - MemoryMapTable.FLASH_BASE);  //０x8000アドレスを加算しない
 			sendRet = _serialManager.CloneWriteFLASH(backAddress , ref userBackBak);
 			return sendRet;
 		}

@@ -425,15 +425,15 @@ namespace LanreVel
             DCRSetDataDao dcrSetDataDao = new DCRSetDataDao();
             ComDataDao comDataDao = new ComDataDao();
             UserSetDao userSetDao = new UserSetDao();
-            if (e.RowIndex == 5)
+            if ((TreeDataItem)e.RowIndex == TreeDataItem.DigitalEncryCodeAll)
             {  //デジタル暗号化コード
                 dcrSetDataDao.SetItemData(DataIdToDao[(TreeDataItem)e.RowIndex], dataGridViewDataSet[e.ColumnIndex, e.RowIndex].Value);
             }
-            else if (e.RowIndex == 4)
+            else if ((TreeDataItem)e.RowIndex == TreeDataItem.DigitalEncryExAll)
             {
                 comDataDao.SetItemData(ComDataIdToDao[(TreeDataItem)e.RowIndex], dataGridViewDataSet[e.ColumnIndex, e.RowIndex].Value);
             }
-            else if (e.RowIndex == 7)
+            else if ((TreeDataItem)e.RowIndex == TreeDataItem.DigitalEncryEx)
             {
                 userSetDao.SetItemData(UserSetDataIdToDao[(TreeDataItem)e.RowIndex], dataGridViewDataSet[e.ColumnIndex, e.RowIndex].Value);
             }
