@@ -56,8 +56,6 @@ namespace LanreVel
     {
       // チャンネル数文繰り返し
       List<ChannelExData> channelExDataList = new List<ChannelExData>();
-      // index is counted but never read; the loop variable i is what is passed on.
-      int index = 0;
 
       // A null return for an out-of-range index cannot happen here, because i stays below
       // DATA_NUM, so the list always has 100 entries.
@@ -67,7 +65,6 @@ namespace LanreVel
 
         // チャンネル情報を纏めて、リストに追加する
         channelExDataList.Add(chEx);
-        index++;
       }
 
       return channelExDataList;
@@ -154,8 +151,6 @@ namespace LanreVel
       {
         return dataMemoryPosition;
       }
-
-      DataManagerUtil.GetDataManager();
 
       ushort memBlockAddr = MemoryMapTable.getMemMapBlockAddr(MemoryMapTable.MemMapBlockID.CHSetEx);
 

@@ -57,7 +57,7 @@ namespace LanreVel
         count++;
 
         // 割り当て状況データ(CH)
-        if (Convert.ToByte(allocDataDao.GetAlllocationData(AlllocationDataDao.DaoItemId.CH, i)) == 0)
+        if (allocDataDao.GetAlllocationData(AlllocationDataDao.DaoItemId.CH, i) == 0)
         {
           // このチャンネルは割り当てられている
 

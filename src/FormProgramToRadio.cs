@@ -274,7 +274,7 @@ namespace LanreVel
             MemoryMapTable.MemMapBlockID[] tempID =new MemoryMapTable.MemMapBlockID [MemoryMapTable.MemMapBlockTable.Count];
 			foreach (KeyValuePair<MemoryMapTable.MemMapBlockID, MemoryMapBlockTableData> de in MemoryMapTable.MemMapBlockTable)
             {
-                MemoryMapBlockTableData table = (MemoryMapBlockTableData)de.Value;
+                MemoryMapBlockTableData table = de.Value;
                 // Blocks with Size 0, or with Write false, are never sent.
                 if (table.Size != 0 && table.Write)
                 {
@@ -283,7 +283,7 @@ namespace LanreVel
             }
 
 			_blockID = new MemoryMapTable.MemMapBlockID[blockID];
-			System.Array.Copy(tempID, 0 ,_blockID , 0 , (int)blockID);
+			System.Array.Copy(tempID, 0 ,_blockID , 0 , blockID);
         }
 
 		/*'-----------------------------------------------------------------------------
@@ -298,7 +298,7 @@ namespace LanreVel
 			MemoryMapTable.MemMapBlockID[] tempID = new MemoryMapTable.MemMapBlockID[MemoryMapTable.MemMapBlockTable.Count];
 			foreach (KeyValuePair<MemoryMapTable.MemMapBlockID, MemoryMapBlockTableData> de in MemoryMapTable.MemMapBlockTable)
 			{
-				MemoryMapBlockTableData Table = (MemoryMapBlockTableData)de.Value;
+				MemoryMapBlockTableData Table = de.Value;
 				// Initial data also requires a backup position. Blocks whose BakBlockPosition is
 				// 0xFFFF are left out.
 				if (Table.Size != 0 && Table.BakBlockPosition != MemoryMapTable.NO_BACKUP && Table.Write)
@@ -308,7 +308,7 @@ namespace LanreVel
 			}
 
             _blockID = new MemoryMapTable.MemMapBlockID[blockID];
-            System.Array.Copy(tempID, 0, _blockID, 0, (int)blockID);
+            System.Array.Copy(tempID, 0, _blockID, 0, blockID);
         }
 
               
@@ -324,8 +324,7 @@ namespace LanreVel
 
 			for (int iCnt = 0; iCnt < _blockID.Length; iCnt++)
 			{
-				var tableID = _blockID[iCnt];
-				MemoryMapBlockTableData w_blockTable = MemoryMapTable.MemMapBlockTable[tableID];
+				MemoryMapBlockTableData w_blockTable = MemoryMapTable.MemMapBlockTable[_blockID[iCnt]];
 				// One progress unit is a 16-byte row, rounded up. A block of Size 32 is 2 units
 				// and one of Size 33 is 3.
 				size = (ushort)(w_blockTable.Size / 16 ) ;
@@ -511,7 +510,7 @@ namespace LanreVel
 				//指定ブロックＩＤが存在すれば書き込み処理を行う
 				if (MemoryMapTable.MemMapBlockTable.ContainsKey(this._blockID[iItemCnt]))
 				{
-					MemoryMapBlockTableData w_blockTable = (MemoryMapBlockTableData)MemoryMapTable.MemMapBlockTable[this._blockID[iItemCnt]];
+					MemoryMapBlockTableData w_blockTable = MemoryMapTable.MemMapBlockTable[this._blockID[iItemCnt]];
 					// This skips a block only in the NRL-data / EX-radio case of
 					// serialCommunicate, and only when the block has WriteNml2Ex false.
 					if (!(_dataFreqEx == GALVORIOCommonSet.FreqExEnum.NRL && this._serialManager.FreqEx == GALVORIOCommonSet.FreqExEnum.EX && w_blockTable.WriteNml2Ex == false))
@@ -576,7 +575,7 @@ namespace LanreVel
 			// BakBlockPosition 0x2000 and Size 4, buffer[0x100..0x103] = recv[0x2000..0x2003].
 			for (int iBakCnt = w_blockTable.BakBlockPosition; iBakCnt < w_blockTable.BakBlockPosition + w_blockTable.Size; iBakCnt++)
 			{
-				_serialManager.SerialRecvReadData[iBuffCnt++] = recv[iBakCnt]; ;
+				_serialManager.SerialRecvReadData[iBuffCnt++] = recv[iBakCnt];
 			}
 		}
 

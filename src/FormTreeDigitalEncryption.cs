@@ -219,8 +219,7 @@ namespace LanreVel
             }
             foreach (var item in UserSetDataIdToDao)
             {// ユーザ設定データ
-                object obj = userSetDao.GetItemData(item.Value);
-                dataGridViewDataSet[1, (int)item.Key].Value = Convert.ToByte(obj);
+                dataGridViewDataSet[1, (int)item.Key].Value = Convert.ToByte(userSetDao.GetItemData(item.Value));
             }
             // This must follow the value loop, because the lock state is taken from the freshly
             // loaded row 3 cell.

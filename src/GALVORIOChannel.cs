@@ -625,11 +625,9 @@ namespace LanreVel
             // slots 30 to 34 are the sources of the copy.
             DataManager dmClass = new DataManager(GALVORIOMain.startupMode);
             uint bkupHandle;
-            DataManagerUtil.GetDataManager();
             dmClass.createDataManager(out bkupHandle);
 
-            GALVORIOChannel channel = new GALVORIOChannel();
-            ushort MaxCh = channel.GetBaseChannelItemNum(GALVORIOCommonSet.FreqExEnum.EX);
+            ushort MaxCh = this.GetBaseChannelItemNum(GALVORIOCommonSet.FreqExEnum.EX);
             ModelInfoDao modelDao = new ModelInfoDao();
             modelDao.SetItemData(ModelInfoDao.DaoItemId.MaxCH, MaxCh);
             modelDao.SetItemData(ModelInfoDao.DaoItemId.FreqEx, GALVORIOCommonSet.FreqExEnum.EX);

@@ -29,8 +29,6 @@ namespace LanreVel
 
         public GALVORIOEtcMain()
         {
-            System.Reflection.Assembly.GetExecutingAssembly();
-
             // These assignments overwrite the base class defaults.
             startupMode = GALVORIOUtility.StartupMode.GALVORIO48;
             GALVORIOUtility.MenkyoMode = false;
