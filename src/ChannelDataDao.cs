@@ -91,11 +91,11 @@ namespace LanreVel
     /// <summary>
     /// 指定したデータ情報をコピーする
     /// </summary>
-    /// <param name="oldIndxe">データ情報の移動元</param>
+    /// <param name="oldIndex">データ情報の移動元</param>
     /// <param name="newIndex">データ情報の移動先</param>
-    internal void MoveChannelDat(int oldIndxe, int newIndex)
+    internal void MoveChannelDat(int oldIndex, int newIndex)
     {
-      int oldDataMemoryPosition = getChannelDataMemoryPosition(oldIndxe);
+      int oldDataMemoryPosition = getChannelDataMemoryPosition(oldIndex);
       int newDataMemoryPosition = getChannelDataMemoryPosition(newIndex);
       if (oldDataMemoryPosition == -1 || newDataMemoryPosition == -1)
       {

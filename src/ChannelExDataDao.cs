@@ -228,12 +228,12 @@ namespace LanreVel
     /// <summary>
     /// 指定したデータ情報を移動する
     /// </summary>
-    /// <param name="oldIndxe">データ情報の移動元</param>
+    /// <param name="oldIndex">データ情報の移動元</param>
     /// <param name="newIndex">データ情報の移動先</param>
-    internal void MoveChannelDat(int oldIndxe, int newIndex)
+    internal void MoveChannelDat(int oldIndex, int newIndex)
     {
       // チャンネルインデックスからのデータメモリ位置取得
-      int oldDataMemoryPosition = getChannelDataMemoryPosition(oldIndxe);
+      int oldDataMemoryPosition = getChannelDataMemoryPosition(oldIndex);
       if (oldDataMemoryPosition == -1)
       {
         return;

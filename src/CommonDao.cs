@@ -408,14 +408,14 @@ namespace LanreVel
 
             // This builds a mask over the field's bits within its byte. SpekerSts is 2 bits at bit
             // 6, so ((1 << 2) - 1) << 6 = 0xC0.
-            byte size = (byte)(((1 << position.Size) - 1) << position.BitPosition);
+            byte mask = (byte)(((1 << position.Size) - 1) << position.BitPosition);
             // Bits outside the field keep the caller's values, and only the field's bits are taken
             // from the loaded image. This lets a caller-held byte receive the speaker setting
             // without disturbing its neighbouring settings.
-            byte orgCommonSpkSts = (byte)(commonSpkSts & ~size);
+            byte orgCommonSpkSts = (byte)(commonSpkSts & ~mask);
             // This indexes the raw image directly, so the result holds the field bits still in
             // place, not shifted down the way GetData returns them.
-            byte backCommonSpkSts = (byte)(dataManager.BinaryData[tbldata.MemoryPosition] & size);
+            byte backCommonSpkSts = (byte)(dataManager.BinaryData[tbldata.MemoryPosition] & mask);
             commonSpkSts = (byte)(orgCommonSpkSts | backCommonSpkSts);
 
             blockPosition = MemoryMapTable.MemMapBlockTable[MemoryMapTable.MemMapBlockID.UserBack].BlockPosition;
@@ -427,9 +427,9 @@ namespace LanreVel
             tbldata.MemoryPosition += blockPosition;
 
             // The user-backup field is 1 bit at bit 0, so the mask here is 0x01.
-            size = (byte)(((1 << position.Size) - 1) << position.BitPosition);
-            orgCommonSpkSts = (byte)(usrSpkSts & ~size);
-            backCommonSpkSts = (byte)(dataManager.BinaryData[tbldata.MemoryPosition] & size);
+            mask = (byte)(((1 << position.Size) - 1) << position.BitPosition);
+            orgCommonSpkSts = (byte)(usrSpkSts & ~mask);
+            backCommonSpkSts = (byte)(dataManager.BinaryData[tbldata.MemoryPosition] & mask);
             usrSpkSts = (byte)(orgCommonSpkSts | backCommonSpkSts);
         }
 

@@ -268,8 +268,8 @@ namespace LanreVel
 			// For an ALL write, the stored BTFunction is set to NOTSET before the list is built.
 			btInfoDao.SetItemData(BluetoothInfoDao.DaoItemId.BTFunction, GALVORIOCommonSet.CD0048Enum.NOTSET);
 
-			ushort blockID = 0;
-            // tempID is sized for every table entry and then trimmed to the blockID entries that
+			ushort blockCount = 0;
+            // tempID is sized for every table entry and then trimmed to the blockCount entries that
             // were kept.
             MemoryMapTable.MemMapBlockID[] tempID =new MemoryMapTable.MemMapBlockID [MemoryMapTable.MemMapBlockTable.Count];
 			foreach (KeyValuePair<MemoryMapTable.MemMapBlockID, MemoryMapBlockTableData> de in MemoryMapTable.MemMapBlockTable)
@@ -278,12 +278,12 @@ namespace LanreVel
                 // Blocks with Size 0, or with Write false, are never sent.
                 if (table.Size != 0 && table.Write)
                 {
-                    tempID[blockID++] = de.Key;
+                    tempID[blockCount++] = de.Key;
                 }
             }
 
-			_blockID = new MemoryMapTable.MemMapBlockID[blockID];
-			System.Array.Copy(tempID, 0 ,_blockID , 0 , blockID);
+			_blockID = new MemoryMapTable.MemMapBlockID[blockCount];
+			System.Array.Copy(tempID, 0 ,_blockID , 0 , blockCount);
         }
 
 		/*'-----------------------------------------------------------------------------
@@ -294,7 +294,7 @@ namespace LanreVel
 		'-----------------------------------------------------------------------------*/
 		private void setWriteDataInitBlockID()
 		{
-			ushort blockID = 0;
+			ushort blockCount = 0;
 			MemoryMapTable.MemMapBlockID[] tempID = new MemoryMapTable.MemMapBlockID[MemoryMapTable.MemMapBlockTable.Count];
 			foreach (KeyValuePair<MemoryMapTable.MemMapBlockID, MemoryMapBlockTableData> de in MemoryMapTable.MemMapBlockTable)
 			{
@@ -303,12 +303,12 @@ namespace LanreVel
 				// 0xFFFF are left out.
 				if (Table.Size != 0 && Table.BakBlockPosition != MemoryMapTable.NO_BACKUP && Table.Write)
 				{
-					tempID[blockID++] = de.Key;
+					tempID[blockCount++] = de.Key;
 				}
 			}
 
-            _blockID = new MemoryMapTable.MemMapBlockID[blockID];
-            System.Array.Copy(tempID, 0, _blockID, 0, blockID);
+            _blockID = new MemoryMapTable.MemMapBlockID[blockCount];
+            System.Array.Copy(tempID, 0, _blockID, 0, blockCount);
         }
 
               
@@ -559,10 +559,10 @@ namespace LanreVel
 		/// </summary>
 		private void serialUserBackDefaultSet()
 		{
-            uint returnAddress;
+            uint errcode;
 		
 			DataManager TempDataManager =new DataManager(GALVORIOMain.startupMode);
-            TempDataManager.createDataManager(out returnAddress);
+            TempDataManager.createDataManager(out errcode);
 			
 			CommonDao commonDao =new CommonDao(); 
 			commonDao.SetBackSpekerSts(TempDataManager);

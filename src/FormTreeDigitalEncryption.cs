@@ -89,24 +89,24 @@ namespace LanreVel
             // 項目セル(コンボボックス)設定
             #region dataGridViewDataSet[1, 2]
             dataGridViewDataSet.CurrentCell = dataGridViewDataSet[1, 2];
-            DataGridViewComboBoxCell OG062HWDefaultCell = UICommon.DgvCmbCellGet(GALVORIODigitalSet.CD016);
-            dataGridViewDataSet[1, 2] = OG062HWDefaultCell;
+            DataGridViewComboBoxCell encryEnableChk = UICommon.DgvCmbCellGet(GALVORIODigitalSet.CD016);
+            dataGridViewDataSet[1, 2] = encryEnableChk;
             #endregion
             #region dataGridViewDataSet[1, 3]
             DataGridViewComboBoxCell digitalEncrChk = UICommon.DgvCmbCellGet(GALVORIODigitalSet.CD017);
             dataGridViewDataSet[1, 3] = digitalEncrChk;
             #endregion
             #region dataGridViewDataSet[1, 4]
-            DataGridViewComboBoxCell encryptionuseChk = UICommon.DgvCmbCellGet(GALVORIOCommonSet.CD062);
-            dataGridViewDataSet[1, 4] = encryptionuseChk;
+            DataGridViewComboBoxCell encryExAllChk = UICommon.DgvCmbCellGet(GALVORIOCommonSet.CD062);
+            dataGridViewDataSet[1, 4] = encryExAllChk;
             #endregion
             #region dataGridViewDataSet[1, 5]
-            DataGridViewComboBoxCell encryTypeChk = UICommon.DgvCmbCellGet(GALVORIODigitalSet.EncrCmbGet());
+            DataGridViewComboBoxCell encryCodeAllChk = UICommon.DgvCmbCellGet(GALVORIODigitalSet.EncrCmbGet());
             // With the drop-down button hidden and the cell read-only, the dialog opened by
             // double-click or Enter is the only way to change the code.
-            encryTypeChk.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
-            encryTypeChk.FlatStyle = FlatStyle.Standard;
-            dataGridViewDataSet[1, 5] = encryTypeChk;
+            encryCodeAllChk.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
+            encryCodeAllChk.FlatStyle = FlatStyle.Standard;
+            dataGridViewDataSet[1, 5] = encryCodeAllChk;
             dataGridViewDataSet[1, 5].ReadOnly = true;
             #endregion
             #region dataGridViewDataSet[1, 6]
@@ -118,15 +118,15 @@ namespace LanreVel
             // five-digit mask.
             dataGridViewDataSet[1, 6].Style.Format = "D5";
             #endregion
-            #region 何か
+            #region dataGridViewDataSet.Rows[5]
             // Row 5 stays hidden. It is still filled by updateDisplay and still written to the
             // settings when its value changes.
             dataGridViewDataSet.Rows[5].Visible = false;
             dataGridViewDataSet[0, 5].Style.BackColor = UICommon.DGV_LOCK_BAKCOLOR;
             #endregion
             #region dataGridViewDataSet[1, 7]
-            DataGridViewComboBoxCell ExtcrChk = UICommon.DgvCmbCellGet(GALVORIOCommonSet.CD063);
-            dataGridViewDataSet[1, 7] = ExtcrChk;
+            DataGridViewComboBoxCell encryExChk = UICommon.DgvCmbCellGet(GALVORIOCommonSet.CD063);
+            dataGridViewDataSet[1, 7] = encryExChk;
             #endregion
 
             // 盤種類区分により設定項目可否処理
@@ -233,15 +233,14 @@ namespace LanreVel
         {
             DCRSetDataDao dcrSetDataDao = new DCRSetDataDao();
             int digitalEncryCodeAll = Convert.ToByte(dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeAll));
-            // This reads the DigitalEncryCodeInput item, whatever the variable name says. The
-            // (int) cast is an unboxing, so the item must be held as a boxed int or
+            // The (int) cast is an unboxing, so the item must be held as a boxed int or
             // InvalidCastException is thrown.
-            int digitalEncryType = (int)dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeInput);
+            int digitalEncryCodeInput = (int)dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeInput);
 
             // Outside Initializing, this assignment raises CellValueChanged for row 5. That
             // handler writes the shown code back to DigitalEncryCodeAll and refreshes the channel
             // list.
-            dataGridViewDataSet[1, 5].Value = GALVORIODigitalSet.GetEncryptionDisp(false, true, digitalEncryCodeAll, digitalEncryType, initset);
+            dataGridViewDataSet[1, 5].Value = GALVORIODigitalSet.GetEncryptionDisp(false, true, digitalEncryCodeAll, digitalEncryCodeInput, initset);
         }
         /// <summary>
         /// 読出し専用項目制御
@@ -348,16 +347,16 @@ namespace LanreVel
                 // This raises CellValueChanged for row 5, which stores the chosen number and
                 // refreshes the channel list.
                 dataGridViewDataSet[1, 5].Value = (int)dlg.EncryptionNo;
-                int digitalEncryType = (int)dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeInput);
-                if (digitalEncryType != 0)
+                int digitalEncryCodeInput = (int)dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeInput);
+                if (digitalEncryCodeInput != 0)
                 {
-                    digitalEncryType = 0;
+                    digitalEncryCodeInput = 0;
                     dataGridViewDataSet[1, 6].Value = "00000";
                     // Setting the cell above already raised CellValueChanged, which passed the
                     // cell's string value to SetItemData. This call runs afterwards, so the last
                     // value written for the item is the int 0 that the (int) casts elsewhere
                     // unbox.
-                    dcrSetDataDao.SetItemData(DataIdToDao[TreeDataItem.DigitalEncryCodeInput], digitalEncryType);
+                    dcrSetDataDao.SetItemData(DataIdToDao[TreeDataItem.DigitalEncryCodeInput], digitalEncryCodeInput);
                 }
             }
             // A form shown with ShowDialog is not disposed when it closes, so it is released here
@@ -377,12 +376,12 @@ namespace LanreVel
             {
                 return;
             }
-            int digitalEncryType = (int)dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeInput);
-            if (digitalEncryType != 0)
+            int digitalEncryCodeInput = (int)dcrSetDataDao.GetItemData(DCRSetDataDao.DaoItemId.DigitalEncryCodeInput);
+            if (digitalEncryCodeInput != 0)
             {
-                digitalEncryType = 0;
+                digitalEncryCodeInput = 0;
                 dataGridViewDataSet[1, 6].Value = "00000";     // 暗号化設定[個別]は0
-                dcrSetDataDao.SetItemData(DataIdToDao[TreeDataItem.DigitalEncryCodeInput], digitalEncryType);
+                dcrSetDataDao.SetItemData(DataIdToDao[TreeDataItem.DigitalEncryCodeInput], digitalEncryCodeInput);
             }
         }
 
@@ -400,10 +399,10 @@ namespace LanreVel
             {
                 case TreeDataItem.DigitalEncryCodeInput:
                     // "デジタル暗号化コード"
-                    string val062 = dataGridViewDataSet[e.ColumnIndex, e.RowIndex].FormattedValue.ToString();
+                    string encryCodeInput = dataGridViewDataSet[e.ColumnIndex, e.RowIndex].FormattedValue.ToString();
                     // The check uses FormattedValue, so an int 42 is checked as "00042". A false
                     // result makes CellValueChanged return before anything is stored.
-                    ret = dataGridViewDataSet.DgvTBLDataNumChkUndo(val062, YCETBData.TBdataID.TB103, GALVORIOResources.EI001, e);
+                    ret = dataGridViewDataSet.DgvTBLDataNumChkUndo(encryCodeInput, YCETBData.TBdataID.TB103, GALVORIOResources.EI001, e);
                     break;
                 default:
                     break;

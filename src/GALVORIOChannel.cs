@@ -624,8 +624,8 @@ namespace LanreVel
             // and finally clears slots 30 to 81. The clearing must come after the copy, because
             // slots 30 to 34 are the sources of the copy.
             DataManager dmClass = new DataManager(GALVORIOMain.startupMode);
-            uint bkupHandle;
-            dmClass.createDataManager(out bkupHandle);
+            uint errcode;
+            dmClass.createDataManager(out errcode);
 
             ushort MaxCh = this.GetBaseChannelItemNum(GALVORIOCommonSet.FreqExEnum.EX);
             ModelInfoDao modelDao = new ModelInfoDao();

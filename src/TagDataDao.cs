@@ -18,11 +18,11 @@ namespace LanreVel
     /// <summary>
     /// TAGデータをコピーする
     /// </summary>
-    /// <param name="oldIndxe">コピー元</param>
+    /// <param name="oldIndex">コピー元</param>
     /// <param name="newIndex">コピー先</param>
-    internal void MoveChannelTagDat(int oldIndxe, int newIndex)
+    internal void MoveChannelTagDat(int oldIndex, int newIndex)
     {
-      int oldDataMemoryPosition = getTagDataMemoryPosition(oldIndxe);
+      int oldDataMemoryPosition = getTagDataMemoryPosition(oldIndex);
       int newDataMemoryPosition = getTagDataMemoryPosition(newIndex);
       if (oldDataMemoryPosition == -1 || newDataMemoryPosition == -1)
       {
