@@ -171,7 +171,7 @@ namespace LanreVel
             backgroundWorkerProgramToRadio.WorkerSupportsCancellation = false;      //バックグラウンド処理中止機能を無効化
 
             //書き込み開始
-            initWriteFromRadio();
+            initWriteToRadio();
         }
 
         /*'-----------------------------------------------------------------------------
@@ -180,7 +180,7 @@ namespace LanreVel
          '引　数：なし
          '戻り値：なし
         '-----------------------------------------------------------------------------*/
-        public void initWriteFromRadio()
+        public void initWriteToRadio()
         {
             ushort maxValue = 0;                           //最大値
 

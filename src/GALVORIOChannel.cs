@@ -597,19 +597,19 @@ namespace LanreVel
         {
             // Returns the total channel count: 30 + 5 = 35 in standard mode, and 82 + 15 = 97 in
             // extended mode. CnvExChannelList stores this value as MaxCH.
-            ushort Start = GALVORIOChannel.DIGITAL_CH_NUM;
+            ushort ItemNum = GALVORIOChannel.DIGITAL_CH_NUM;
 
             if (freqEx == GALVORIOCommonSet.FreqExEnum.EX)
             {
-                Start = GALVORIOChannel.DIGITAL_CH_NUM_EX;
-                Start += (ushort)this._BasicSkyFreqExChannelList.Count;
+                ItemNum = GALVORIOChannel.DIGITAL_CH_NUM_EX;
+                ItemNum += (ushort)this._BasicSkyFreqExChannelList.Count;
             }
             else
             {
-                Start += (ushort)this._BasicSkyFreqChannelList.Count;
+                ItemNum += (ushort)this._BasicSkyFreqChannelList.Count;
             }
 
-            return Start;
+            return ItemNum;
         }
 
 
